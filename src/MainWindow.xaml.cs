@@ -212,6 +212,7 @@ namespace RouletteMatrix
                 _GameCollection.Clear();
                 foreach(GameStatistics gs in _gameReference.GameStatsCollection)
                 {_GameCollection.Add(gs);}
+                _bestRow = BestRow();
                 _StatsCollection.Clear();
                 foreach(StatsCounter sc in GameStatistics.Counters)
                 {_StatsCollection.Add(sc);}
