@@ -214,8 +214,10 @@ namespace RouletteMatrix
                 {_GameCollection.Add(gs);}
                 _bestRow = BestRow();
                 _StatsCollection.Clear();
-                foreach(StatsCounter sc in GameStatistics.Counters)
-                {_StatsCollection.Add(sc);}
+                // Counters are built with the first row, so before it there are none to show.
+                if (GameStatistics.Counters != null)
+                    foreach(StatsCounter sc in GameStatistics.Counters)
+                    {_StatsCollection.Add(sc);}
                 lblGSHits.Content = _gameReference.MaxGSHits;
                 lblResultsFound.Content = _GameCollection.Count;
                 lblMaxRM.Content = _gameReference.MaxRM;
@@ -333,14 +335,10 @@ namespace RouletteMatrix
                 return;
             }
 
-            if (spin != 0)
-            {
-                // A spin of 0 passes validation but is not sent to the engine; the history and
-                // stats are still repainted.
-                _gameReference.CaptureSpin(spin);
-                txtSpin.Clear();
-                txtSpin.Focus();
-            }
+            // A spin of 0 is captured like any other number; the engine counts it as a spin.
+            _gameReference.CaptureSpin(spin);
+            txtSpin.Clear();
+            txtSpin.Focus();
             txtSpins.Text = ShowHistory();
             _rmCalcs = chkRM.IsChecked;
             paintEngineStats();
@@ -381,6 +379,8 @@ namespace RouletteMatrix
             progressBar1.Minimum = 0;
             progressBar1.Maximum = splitInput.Length;
             EnableControls(false);
+            // Stopping the engine mid-load would leave the queued updates without a game.
+            btnStart.IsEnabled = false;
             _realTimeUpdates = chkPerSpinCalculations.IsChecked;
             _rmCalcs = chkRM.IsChecked;
             bgWorker1.RunWorkerAsync(fs);
@@ -476,6 +476,7 @@ namespace RouletteMatrix
             // Runs on the UI thread after the import, so the full result grid and counters are
             // refreshed only here, once.
             EnableControls(true);
+            btnStart.IsEnabled = true;
             paintEngineStats();
         }
 
@@ -506,13 +507,17 @@ namespace RouletteMatrix
             // set in StartGameComplete and the stop branch.
             if (btnStart.Content.ToString() == "Start Engine")
             {
+                // Boards must be a whole number of at least 1, or the engine starts with no tables.
+                if (!int.TryParse(txtTables.Text, out _noOfBoards) || _noOfBoards < 1)
+                {
+                    MessageBox.Show("Please enter a whole number of at least 1 for Boards!", "Validation Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    return;
+                }
+
                 EnableControls(false);
 
                 _lossStrategy = (int)cboLossStrategy.SelectedValue;
                 _bettingStrategy = (int)cboBetStrategy.SelectedValue;
-                // If the boards text is not a number, TryParse leaves _noOfBoards at 0 and the
-                // engine is created with 0 boards.
-                int.TryParse(txtTables.Text, out _noOfBoards);
                 lblEngineStatus.Content = "Loading...";
                 btnStart.IsEnabled = false;
                 cboGapSizeAgents.IsEnabled = false;
@@ -555,8 +560,8 @@ namespace RouletteMatrix
                             new System.Threading.SendOrPostCallback(delegate
                             {
                                 progressBar1.SetValue(ProgressBar.ValueProperty, value);
-                                // Reads the engine when the callback runs; if the engine was
-                                // stopped in the meantime, _gameReference is null here.
+                                // Reads the engine when the callback runs; Start/Stop stays
+                                // disabled during a load, so the engine is still there.
                                 lblSpins.Content = _gameReference.Spins;
                                 
                             }), null);
@@ -598,8 +603,8 @@ namespace RouletteMatrix
         }
 
         /// <summary>
-        /// Changing the bet strategy while an engine exists re-runs the win/loss logic at once and
-        /// refreshes only the stats list, not the result grid.
+        /// Changing the bet strategy while an engine exists re-runs the win/loss logic at once, once
+        /// counters exist, and refreshes only the stats list, not the result grid.
         /// </summary>
         private void cboBetStrategy_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -609,11 +614,15 @@ namespace RouletteMatrix
             if (_gameReference != null)
             {
                 _gameReference.BettingStrategy = _bettingStrategy;
-                _gameReference.ApplyWLRLogic();
+                // Counters are built with the first row; until then the game only keeps the value.
+                if (GameStatistics.Counters != null)
+                {
+                    _gameReference.ApplyWLRLogic();
 
-                _StatsCollection.Clear();
-                foreach (StatsCounter sc in GameStatistics.Counters)
-                { _StatsCollection.Add(sc); }
+                    _StatsCollection.Clear();
+                    foreach (StatsCounter sc in GameStatistics.Counters)
+                    { _StatsCollection.Add(sc); }
+                }
             }
         }
     }

@@ -137,6 +137,7 @@ namespace RouletteMatrix.Engine
 
             this.InitializeTables2(gapSizeMonitors, noOfBoards);
             _rowMonitors = new List<RowMonitor>();
+            _gameStatsCollection = new List<GameStatistics>();
             _spinHistory = new List<int>();
             _spins = 0;
             _validSpins = 0;

@@ -28,6 +28,7 @@ namespace RouletteMatrix.Tests
 
             Assert.Equal(3, game.NoOfTables);
             Assert.Equal(3 * 720, game.NoOfBoards);
+            Assert.Empty(game.GameStatsCollection);
             Assert.Equal(3, RouletteGame.RandomLayouts.Count);
             foreach (string sequence in RouletteGame.RandomLayouts)
                 Assert.Equal(Enumerable.Range(1, 36),
