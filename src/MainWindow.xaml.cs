@@ -248,6 +248,7 @@ namespace RouletteMatrix
         {
             btnLoad.IsEnabled = enable;
             btnSpin.IsEnabled = enable;
+            txtSpin.IsEnabled = enable;
             chkPerSpinCalculations.IsEnabled = enable;
             chkRM.IsEnabled = enable;
         }
