@@ -337,11 +337,11 @@ namespace RouletteMatrix
             }
 
             // A spin of 0 is captured like any other number; the engine counts it as a spin.
-            _gameReference.CaptureSpin(spin);
+            _rmCalcs = chkRM.IsChecked;
+            _gameReference.CaptureSpin(spin, _rmCalcs.GetValueOrDefault());
             txtSpin.Clear();
             txtSpin.Focus();
             txtSpins.Text = ShowHistory();
-            _rmCalcs = chkRM.IsChecked;
             paintEngineStats();
         }
 
@@ -408,7 +408,7 @@ namespace RouletteMatrix
                         // Both parses must succeed for a value to be captured; a blank or
                         // non-numeric piece throws, and the catch below stops the import at that
                         // point with spins captured so far kept.
-                        _gameReference.CaptureSpin(int.Parse(values[i].Trim()));
+                        _gameReference.CaptureSpin(int.Parse(values[i].Trim()), _rmCalcs.GetValueOrDefault());
                         spinsCount++;
                         // The history text is built here on the worker thread and captured by
                         // value, so each queued UI update shows the history as it stood after this

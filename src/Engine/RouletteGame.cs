@@ -154,7 +154,8 @@ namespace RouletteMatrix.Engine
         /// External method to capture the spin.
         /// </summary>
         /// <param name="winningNumber"></param>
-        public void CaptureSpin(object winningNumber)
+        /// <param name="calcRM">Whether this spin runs the row monitors (RM and Row#).</param>
+        public void CaptureSpin(object winningNumber, bool calcRM = true)
         {
             // Incremented before the tables run, so agents see a spin count that includes this
             // spin. Zero counts as a spin but not as a valid spin.
@@ -171,7 +172,7 @@ namespace RouletteMatrix.Engine
                 this._tables[i].CaptureSpin(winningNumber);  
             });
 
-            GameStatistics2(true);
+            GameStatistics2(calcRM);
         }
 
         /// <summary>

@@ -114,6 +114,24 @@ namespace RouletteMatrix.Tests
         }
 
         [Fact]
+        public void RMCalculationsOff_LeavesRowsUnmonitoredUntilTurnedBackOn()
+        {
+            RouletteGame game = StartEngine(3, 2);
+            game.CaptureSpin(17);
+            game.CaptureSpin(5);
+            int[] rmCounts = GameStatistics.Counters.Select(c => c.RMCount).ToArray();
+
+            game.CaptureSpin(32, false);
+            game.CaptureSpin(11, false);
+            Assert.NotEmpty(game.GameStatsCollection);
+            Assert.All(game.GameStatsCollection, g => Assert.Equal((0, 0L), (g.RM, g.RowNo)));
+            Assert.Equal(rmCounts, GameStatistics.Counters.Select(c => c.RMCount));
+
+            game.CaptureSpin(26, true);
+            Assert.Equal(Enumerable.Range(1, game.GameStatsCollection.Count), game.GameStatsCollection.Select(g => (int)g.RowNo));
+        }
+
+        [Fact]
         public void StopThenStart_NewGameBuildsFreshCounters()
         {
             RouletteGame first = StartEngine(2, 1);
