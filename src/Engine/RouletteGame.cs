@@ -259,8 +259,8 @@ namespace RouletteMatrix.Engine
                 rowNo++;
             }
 
-            // First requires at least one row monitor.
-            int rmMax = _rowMonitors.OrderByDescending(r => r.count).Select(r => r.count).First();
+            // With no row monitors yet (no rows on every monitored spin so far), rmMax is 0.
+            int rmMax = _rowMonitors.OrderByDescending(r => r.count).Select(r => r.count).FirstOrDefault();
             if (rmMax > _maxRM)
                 _maxRM = rmMax;
             

@@ -129,6 +129,13 @@ namespace RouletteMatrix.Tests
 
             game.CaptureSpin(26, true);
             Assert.Equal(Enumerable.Range(1, game.GameStatsCollection.Count), game.GameStatsCollection.Select(g => (int)g.RowNo));
+
+            // After a 0 no board is one miss away, so the first monitored spin has no rows.
+            game = StartEngine(1, 1);
+            game.CaptureSpin(0, false);
+            game.CaptureSpin(5, true);
+            Assert.Empty(game.GameStatsCollection);
+            Assert.Equal(0, game.MaxRM);
         }
 
         [Fact]
