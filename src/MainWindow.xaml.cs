@@ -370,7 +370,7 @@ namespace RouletteMatrix
                 return;
             }
 
-            FileStream fs = System.IO.File.Open(filename, FileMode.Open);
+            FileStream fs = System.IO.File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             StreamReader sr = new StreamReader(fs);
             string input = sr.ReadToEnd();
             // The split here only sizes the progress bar; the worker re-reads the same stream from
