@@ -108,10 +108,10 @@ public class Permutations
 
                 Permut(k + 1, n, nums, limit);
 
-                // Once Count passes limit, every level returns right after a leaf without
-                // restoring nums. A call made when the list already holds more than limit entries
+                // Once Count reaches limit, every level returns right after a leaf without
+                // restoring nums. A call made when the list already holds limit or more entries
                 // therefore adds only one entry.
-                if (_currentList.Count > limit)
+                if (_currentList.Count >= limit)
                     return;
                 
                 for (j = k; j < i; j++)
