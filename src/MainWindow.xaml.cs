@@ -28,8 +28,8 @@ namespace RouletteMatrix
 
         private RouletteGame _gameReference;
 
-        BackgroundWorker bgWorker;
-        BackgroundWorker bgWorker1;
+        BackgroundWorker bgStartWorker;
+        BackgroundWorker bgImportWorker;
         
         public MainWindow()
         {
@@ -37,13 +37,13 @@ namespace RouletteMatrix
             // Spin and load controls stay disabled until an engine has been created, because they
             // all use _gameReference.
             EnableControls(false);
-            bgWorker = new BackgroundWorker();
-            bgWorker.DoWork += StartGame;
-            bgWorker.RunWorkerCompleted += StartGameComplete;
+            bgStartWorker = new BackgroundWorker();
+            bgStartWorker.DoWork += StartGame;
+            bgStartWorker.RunWorkerCompleted += StartGameComplete;
 
-            bgWorker1 = new BackgroundWorker();
-            bgWorker1.DoWork += ImportFile;
-            bgWorker1.RunWorkerCompleted += CaptureSpinComplete;
+            bgImportWorker = new BackgroundWorker();
+            bgImportWorker.DoWork += ImportFile;
+            bgImportWorker.RunWorkerCompleted += CaptureSpinComplete;
 
             // Gap size agent choices run 1 to 24, starting at 1.
             for (int i = 1; i <= 24; i++)
@@ -93,7 +93,7 @@ namespace RouletteMatrix
 
         private int _bettingStrategy;
 
-        private int _noOfBoards;
+        private int _noOfTables;
 
         private List<BettingStrategy> _bettingStrategies;
 
@@ -225,23 +225,23 @@ namespace RouletteMatrix
 
         private GameStatistics BestRow()
         {
-            GameStatistics g = null;
-            foreach (GameStatistics rm in _GameCollection)
+            GameStatistics best = null;
+            foreach (GameStatistics row in _GameCollection)
             {
-                if (g == null)
+                if (best == null)
                 {
-                    g = rm;
+                    best = row;
                 }
 
                 // The best row is the one with the largest GSHits + RM; on a tie the earlier row
                 // is kept because the comparison is strict. Returns null when the collection is
                 // empty.
-                if (rm.GSHits + rm.RM > g.GSHits + g.RM)
+                if (row.GSHits + row.RM > best.GSHits + best.RM)
                 {
-                    g = rm;
+                    best = row;
                 }
             }
-            return g;
+            return best;
         }
 
         private void EnableControls(bool enable)
@@ -345,7 +345,7 @@ namespace RouletteMatrix
             paintEngineStats();
         }
 
-        private void btnGoToRow_Click_1(object sender, RoutedEventArgs e)
+        private void btnGoToRow_Click(object sender, RoutedEventArgs e)
         {
             gameListView.ScrollIntoView(_bestRow);
         }
@@ -384,7 +384,7 @@ namespace RouletteMatrix
             btnStart.IsEnabled = false;
             _realTimeUpdates = chkPerSpinCalculations.IsChecked;
             _rmCalcs = chkRM.IsChecked;
-            bgWorker1.RunWorkerAsync(fs);
+            bgImportWorker.RunWorkerAsync(fs);
         }
 
         private void ImportFile(object sender, DoWorkEventArgs e)
@@ -484,7 +484,7 @@ namespace RouletteMatrix
         private void StartGame(object sender, DoWorkEventArgs e)
         {
             int gapSizeAgent = (int)e.Argument;
-            _gameReference = RouletteGame.CreateGame(gapSizeAgent, _noOfBoards);
+            _gameReference = RouletteGame.CreateGame(gapSizeAgent, _noOfTables);
             _gameReference.LossStrategy = _lossStrategy;
             _gameReference.BettingStrategy = _bettingStrategy;
 
@@ -509,7 +509,7 @@ namespace RouletteMatrix
             if (btnStart.Content.ToString() == "Start Engine")
             {
                 // Boards must be a whole number of at least 1, or the engine starts with no tables.
-                if (!int.TryParse(txtTables.Text, out _noOfBoards) || _noOfBoards < 1)
+                if (!int.TryParse(txtTables.Text, out _noOfTables) || _noOfTables < 1)
                 {
                     MessageBox.Show("Please enter a whole number of at least 1 for Boards!", "Validation Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     return;
@@ -525,7 +525,7 @@ namespace RouletteMatrix
                 cboLossStrategy.IsEnabled = false;
                 // Engine creation runs on a worker; the settings fields are read before it starts
                 // so the worker never touches the combo boxes.
-                bgWorker.RunWorkerAsync((int)cboGapSizeAgents.SelectedValue);
+                bgStartWorker.RunWorkerAsync((int)cboGapSizeAgents.SelectedValue);
             }
             else
             {

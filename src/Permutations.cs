@@ -76,11 +76,11 @@ public class Permutations
         else
         {
             // The copy is needed because nums keeps being rearranged in place.
-            List<int> nums4 = new List<int>();
+            List<int> permutation = new List<int>();
             for (i = 1; i <= n; i++)
-            { nums4.Add(nums[i]);}
+            { permutation.Add(nums[i]);}
 
-            _currentList.Add(nums4);
+            _currentList.Add(permutation);
         }
     }
 
@@ -122,11 +122,11 @@ public class Permutations
         }
         else
         {
-            List<int> nums4 = new List<int>();
+            List<int> permutation = new List<int>();
             for (i = 1; i <= n; i++)
-            { nums4.Add(nums[i]); }
+            { permutation.Add(nums[i]); }
 
-            _currentList.Add(nums4);
+            _currentList.Add(permutation);
         }
     }
 

@@ -14,7 +14,7 @@ namespace RouletteMatrix.Engine
     {
         #region Private Variables
 
-        private const int NO_OF_TABLES = 720;
+        private const int NO_OF_BOARDS = 720;
         private List<int> _spinHistory;
         private int _spins;
         private int _validSpins;
@@ -71,7 +71,7 @@ namespace RouletteMatrix.Engine
         /// <summary>
         /// Each table carries 720 boards.
         /// </summary>
-        public int NoOfBoards { get { return _tables.Count * NO_OF_TABLES; } }
+        public int NoOfBoards { get { return _tables.Count * NO_OF_BOARDS; } }
 
         public List<int> SpinHistory { get { return _spinHistory; } }
 
@@ -104,10 +104,10 @@ namespace RouletteMatrix.Engine
         /// Create a start the game.
         /// </summary>
         /// <param name="gapSizeMonitors">Number of monitors to run</param>
-        /// <param name="noOfBoards">Number of tables to run</param>
-        public static RouletteGame CreateGame(int gapSizeMonitors, int noOfBoards)
+        /// <param name="noOfTables">Number of tables to run</param>
+        public static RouletteGame CreateGame(int gapSizeMonitors, int noOfTables)
         {
-            RouletteGame game = new RouletteGame(gapSizeMonitors, noOfBoards);
+            RouletteGame game = new RouletteGame(gapSizeMonitors, noOfTables);
             _instance = game;
             return game;
         }
@@ -120,8 +120,8 @@ namespace RouletteMatrix.Engine
         /// Private constructore
         /// </summary>
         /// <param name="gapSizeMonitors"></param>
-        /// <param name="noOfBoards"></param>
-        private RouletteGame(int gapSizeMonitors, int noOfBoards)
+        /// <param name="noOfTables"></param>
+        private RouletteGame(int gapSizeMonitors, int noOfTables)
         {
             
             _random = new Random();
@@ -133,9 +133,9 @@ namespace RouletteMatrix.Engine
 
             // Must run before the tables are built, because every BoardLayout.Initialize reads the
             // permutation list.
-            Permutations.Permut(1, 6, perm, NO_OF_TABLES);
+            Permutations.Permut(1, 6, perm, NO_OF_BOARDS);
 
-            this.InitializeTables2(gapSizeMonitors, noOfBoards);
+            this.InitializeRandomTables(gapSizeMonitors, noOfTables);
             _rowMonitors = new List<RowMonitor>();
             _gameStatsCollection = new List<GameStatistics>();
             _spinHistory = new List<int>();
@@ -172,14 +172,14 @@ namespace RouletteMatrix.Engine
                 this._tables[i].CaptureSpin(winningNumber);  
             });
 
-            GameStatistics2(calcRM);
+            CalculateGameStatistics(calcRM);
         }
 
         /// <summary>
         /// Gets the game statistics based on other game statistics.
         /// </summary>
         /// <returns>A list of game statistics object.</returns>
-        public List<GameStatistics> GameStatistics2(bool calcRM)
+        public List<GameStatistics> CalculateGameStatistics(bool calcRM)
         {
             // Each row built here adds to the static counters through its GSHits and RM setters.
             // Calling this more than once per spin tallies the same values again.
@@ -330,7 +330,7 @@ namespace RouletteMatrix.Engine
             for (int i = 1; i <= 6; i++)
                 perm[i] = i;
 
-            Permutations.Permut(1, 6, perm, NO_OF_TABLES);
+            Permutations.Permut(1, 6, perm, NO_OF_BOARDS);
 
             while (!reader.EndOfStream)
             {
@@ -355,9 +355,9 @@ namespace RouletteMatrix.Engine
         /// Every table gets a fresh shuffle of 1..36. It is reshuffled while its string form
         /// matches a table already made in this game. Each attempt builds all 720 boards.
         /// </summary>
-        private void InitializeTables2(int gapSizeMonitors, int noOfTables)
+        private void InitializeRandomTables(int gapSizeMonitors, int noOfTables)
         {
-            List<int> nums2;
+            List<int> tableSequence;
 
 
             _tables = new List<RouletteTable>();
@@ -370,11 +370,11 @@ namespace RouletteMatrix.Engine
                 {
                     Shuffle<int>(nums);
 
-                    nums2 = new List<int>(36);
+                    tableSequence = new List<int>(36);
                     // The copy gives each table its own array, because nums is shuffled again for
                     // the next table.
-                    nums2.AddRange(nums);
-                    table = new RouletteTable(tableCount, nums2.ToArray(), gapSizeMonitors);
+                    tableSequence.AddRange(nums);
+                    table = new RouletteTable(tableCount, tableSequence.ToArray(), gapSizeMonitors);
                 }
                 while (RouletteGame.RandomLayouts.Where(t => t == table.SequenceToString()).Count() != 0);
 
