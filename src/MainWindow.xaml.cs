@@ -157,7 +157,7 @@ namespace RouletteMatrix
 
             // These columns have no mapping to a sortable property, so a sort on them is refused
             // with a message instead.
-            if (sortBy == "Bet Numbers" || sortBy == "Board" || sortBy == "Bet Numbers")
+            if (sortBy == "Bet Numbers" || sortBy == "Board")
             {
                 MessageBox.Show("The column '" + sortBy + "' is not sortable, only Row#, RM, Gap Size & GS Hits can be sorted", "Information", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 
@@ -255,7 +255,6 @@ namespace RouletteMatrix
 
         private string ShowHistory()
         {
-            string result;
             StringBuilder sb = new StringBuilder();
             List<int> wrSpins = _gameReference.SpinHistory;
             // Shows at most the last 20 spins, newest first; with 25 spins, indexes 24 down to 5
@@ -266,8 +265,7 @@ namespace RouletteMatrix
                 sb.AppendLine(wrSpins[i].ToString());
             }
 
-            result = sb.ToString();
-            return result;
+            return sb.ToString();
         }
 
         private void SortClick(object sender, RoutedEventArgs e)
@@ -414,7 +412,7 @@ namespace RouletteMatrix
                         // value, so each queued UI update shows the history as it stood after this
                         // spin.
                         string historyText = ShowHistory();
-                        if (_realTimeUpdates.GetValueOrDefault() && _realTimeUpdates != null)
+                        if (_realTimeUpdates.GetValueOrDefault())
                         {
                             UpdateProgressBar(spinsCount);
                             // Updates are queued at Background priority without waiting, so the UI
@@ -426,7 +424,7 @@ namespace RouletteMatrix
                                 {
                                     txtSpins.SetValue(TextBlock.TextProperty, historyText);
                                     lblMemory.SetValue(ContentProperty, string.Format("{0} MB", _gameReference.MemoryInUse));
-                                    if (_realTimeUpdates.GetValueOrDefault() && _realTimeUpdates != null)
+                                    if (_realTimeUpdates.GetValueOrDefault())
                                     {
                                         lblGSHits.Content = _gameReference.MaxGSHits;
                                         lblMaxRM.Content = _gameReference.MaxRM;

@@ -75,14 +75,12 @@ namespace RouletteMatrix.Engine
             get
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append("");
                 for (int i = 0; i < _betOnNumbers.Length; i++)
                 {
                     sb.Append(_betOnNumbers[i].ToString());
                     if (i < 5)
                         sb.Append(", ");
                 }
-                sb.Append("");
                 return sb.ToString();
             }
         }
@@ -133,8 +131,7 @@ namespace RouletteMatrix.Engine
             // Column c from 1 to 5 bets on LayoutNumbers[c*6 .. c*6+5], the group after column c.
             // Column 6 wraps to the first group, indices 0..5. For example, column 2 uses indices
             // 12..17.
-            int offset = matrixColumn; 
-            offset = (offset == 6 ? 0 : offset * 6);
+            int offset = matrixColumn == 6 ? 0 : matrixColumn * 6;
 
             //First Betting strategy: Six numbers for next spins
             for (int i = 0; i < 6; i++)

@@ -112,7 +112,7 @@ namespace RouletteMatrix.Engine
             {
                 // Zero when there are no losses. For example, 5 wins and 2 losses give 2.50.
                 if (Losses > 0)
-                    return decimal.Round((decimal)Wins / (decimal)Losses, 2);
+                    return decimal.Round((decimal)Wins / Losses, 2);
                 else
                     return 0;
             }

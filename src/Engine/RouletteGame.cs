@@ -94,10 +94,7 @@ namespace RouletteMatrix.Engine
         public static RouletteGame GetInstance()
         {
             // Null before CreateGame. Callers such as BoardLayout.CaptureSpin need a created game.
-            if (_instance != null)
-                return _instance;
-            else
-                return null;
+            return _instance;
         }
 
         /// <summary>
@@ -282,14 +279,14 @@ namespace RouletteMatrix.Engine
                 if (counters[i + BettingStrategy].RMCount > 0)
                     counters[i].WLR_RMCount =
                         decimal.Round((decimal)counters[i].RMCount /
-                        (decimal)counters[i + BettingStrategy].RMCount, 1);
+                        counters[i + BettingStrategy].RMCount, 1);
                 else
                     counters[i].WLR_RMCount = 0;
 
                 if (counters[i + BettingStrategy].GSHitCount > 0)
                     counters[i].WLR_GSHitCount =
                         decimal.Round((decimal)counters[i].GSHitCount /
-                        (decimal)counters[i + BettingStrategy].GSHitCount, 1);
+                        counters[i + BettingStrategy].GSHitCount, 1);
                 else
                     counters[i].WLR_GSHitCount = 0;
             }

@@ -55,8 +55,7 @@ namespace RouletteMatrix.Engine
             {
                 // Requires at least one agent. OrderByDescending is stable, so on ties the agent
                 // with the smallest gap size wins.
-                var agent = _gapSizeAgents.OrderByDescending(a => a.GapSizeHitCount).First();
-                return agent;
+                return _gapSizeAgents.OrderByDescending(a => a.GapSizeHitCount).First();
             }
         }
 
@@ -81,7 +80,6 @@ namespace RouletteMatrix.Engine
         /// </summary>
         private void InitBoards()
         {
-            int counter = 0;
             _boardLayouts = new List<BoardLayout>();
             BoardLayout layout;
 
@@ -90,13 +88,11 @@ namespace RouletteMatrix.Engine
                 layout = new BoardLayout();
                 layout.Initialize(i, this._sequence.ToArray());
                 _boardLayouts.Add(layout);
-                counter++;
             }
         }
 
         private void InitBoards1()
         {
-            int counter = 0;
             _boardLayouts = new List<BoardLayout>();
             BoardLayout layout;
 
@@ -105,7 +101,6 @@ namespace RouletteMatrix.Engine
                 layout = new BoardLayout();
                 layout.Initialize(i, this._sequence.ToArray());
                 _boardLayouts.Add(layout);
-                counter++;
             }
         }
 

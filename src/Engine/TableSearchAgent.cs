@@ -88,7 +88,7 @@ namespace RouletteMatrix.Engine
             // Checks the board chosen on the previous spin. Its board has already processed this
             // spin, since tables run boards before agents. A win resets the hit count.
             if (_topBoardMatchingGapSize != null &&
-                _topBoardMatchingGapSize.                   Agent.BoardWon)
+                _topBoardMatchingGapSize.Agent.BoardWon)
             {
                 _gapSizeHitCount = 0;
                 _wins++;
@@ -100,7 +100,6 @@ namespace RouletteMatrix.Engine
              BoardLayout bd = _owner.Boards
                                  .Where(b => b.Agent.GapSize == this._gapSize)
                                  .OrderBy(b=>b.LayoutCode)
-                                 .Take(1)
                                  .FirstOrDefault();
 
              if (bd != null)
